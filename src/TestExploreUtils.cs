@@ -66,7 +66,7 @@ namespace NUnit2Discovery
 
 		private static void PrepareExtension()
 		{
-			var addinDirectory = NUnit2Path + "\\Addins";
+			var addinDirectory = NUnit2Path + "\\addins";
 			Directory.CreateDirectory(addinDirectory);
 			var parameters = new CompilerParameters();
 			parameters.GenerateExecutable = false;

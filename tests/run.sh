@@ -1,0 +1,23 @@
+#!/usr/bin/env bash
+# End-to-end test: discovers the tests of a sample NUnit 2 assembly,
+# through bin/NUnit2Discovery.exe as the README starts it, and checks that every test is listed Skipped and none ran.
+here=$(cd "$(dirname "$0")" && pwd)
+bin=$(cd "$here/../bin" && pwd)
+tools=${NUGET_PACKAGES:-$HOME/.nuget/packages}/nunit.runners/2.6.4/tools
+marker='{734588FE-07F3-4C2E-8D3D-5EE05569F6C5}'
+passed=0 failed=0
+discover() {
+	local dir="$(mktemp -d)/$1 tests"
+	mkdir "$dir" && cp "$tools/nunit.framework.dll" "$dir" &&
+	mcs -platform:$1 -target:library -r:"$tools/nunit.framework.dll" -out:"$dir/Tests.dll" "$here/Sample.cs" &&
+	(cd "$dir" && MONO_IOMAP=all mono "$bin/NUnit2Discovery.exe" -xml=result.xml "$dir/Tests.dll") &&
+	[ "$(grep -c '<test-case ' "$dir/result.xml")" = 2 ] &&
+	[ "$(grep -c '<test-case .* executed="False" result="Skipped"' "$dir/result.xml")" = 2 ] &&
+	[ "$(grep -A2 '<test-case ' "$dir/result.xml" | grep -cF "<message><![CDATA[$marker]]></message>")" = 2 ] &&
+	[ ! -e "$dir/ran.txt" ]
+}
+for platform in anycpu; do
+	if discover $platform; then passed=$((passed + 1)); echo "ok: $platform"; else failed=$((failed + 1)); echo "FAIL: $platform"; fi
+done
+echo "$passed passed, $failed failed"
+[ $failed = 0 ]

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# End-to-end test: discovers the tests of a sample NUnit 2 assembly,
+# End-to-end test: discovers the tests of a sample NUnit 2 assembly, AnyCPU and x86 (in a path with a space),
 # through bin/NUnit2Discovery.exe as the README starts it, and checks that every test is listed Skipped and none ran.
 here=$(cd "$(dirname "$0")" && pwd)
 bin=$(cd "$here/../bin" && pwd)
@@ -16,7 +16,7 @@ discover() {
 	[ "$(grep -A2 '<test-case ' "$dir/result.xml" | grep -cF "<message><![CDATA[$marker]]></message>")" = 2 ] &&
 	[ ! -e "$dir/ran.txt" ]
 }
-for platform in anycpu; do
+for platform in anycpu x86; do
 	if discover $platform; then passed=$((passed + 1)); echo "ok: $platform"; else failed=$((failed + 1)); echo "FAIL: $platform"; fi
 done
 echo "$passed passed, $failed failed"

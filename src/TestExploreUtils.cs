@@ -76,7 +76,9 @@ namespace NUnit2Discovery
 			parameters.ReferencedAssemblies.Add("System.dll");
 			parameters.ReferencedAssemblies.Add(NUnit2Path + "\\lib\\nunit.core.interfaces.dll");
 			var provider = CodeDomProvider.CreateProvider("CSharp");
-			provider.CompileAssemblyFromSource(parameters, code);
+			var results = provider.CompileAssemblyFromSource(parameters, code);
+			if (results.Errors.HasErrors && !File.Exists(parameters.OutputAssembly))
+				throw new InvalidOperationException("Could not compile the test explore addin: " + results.Errors[0]);
 		}
 
 		#endregion

@@ -48,8 +48,7 @@ namespace NUnit2Discovery
 
 		public static int Execute(string[] args)
 		{
-			var currentDirectory = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-			NUnit2Path = currentDirectory;
+			NUnit2Path = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
 
 			Console.SetOut(TextWriter.Null);
 
